@@ -15,7 +15,7 @@ public class LoadingManager : MonoBehaviour {
             isCreate = true;
 
         }
-        TestAds.Instance.HideBanner();
+        GoogleMobileAdsDemoScript.instance.HideB();
     }
     // Use this for initialization
     void Start () {

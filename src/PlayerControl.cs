@@ -193,7 +193,7 @@ public class PlayerControl : MonoBehaviour
 
 	void ShowAds ()
 	{
-		TestAds.Instance.ShowI ();
+		GoogleMobileAdsDemoScript.instance.ShowInterstitial ();
 	}
 
 	
@@ -473,7 +473,7 @@ public class PlayerControl : MonoBehaviour
 		if (GameManager.manage.levelNumber == 6)
 			GuiManager.manage.rateUsPannel.SetActive (true);
 
-		TestAds.Instance.ShowI ();
+		GoogleMobileAdsDemoScript.instance.ShowInterstitial ();
     }
 	/// <summary>
 	/// Shows the book image for 5 s. After another 0.5 s it reveals the level 3 target and restores

@@ -1,0 +1,10 @@
+public class Enums
+{
+	public enum GameStats
+	{
+		Start,
+		Gameplay,
+		pause,
+		GameOver
+	}
+}
