@@ -117,7 +117,7 @@ namespace UnityEngine
 
 	public class Component : Object
 	{
-		public GameObject gameObject;
+		public GameObject gameObject { get; internal set; }
 		public Transform transform => gameObject.transform;
 		public string tag => gameObject.tag;
 		public T GetComponent<T> () where T : Component => gameObject.GetComponent<T> ();
@@ -232,11 +232,11 @@ namespace UnityEngine
 			}
 			foreach (var script in Scripts ().Where (b => b.started)) script.Send ("Update");
 			Physics.Step ();
-			foreach (var call in invokes.Where (i => i.at <= Time.time).ToList ()) {
+			foreach (var call in invokes.Where (i => i.at <= Time.time + 0.0001f).ToList ()) {
 				invokes.Remove (call);
 				call.owner.Send (call.method);
 			}
-			foreach (var routine in routines.Where (r => r.frame < frameCount && r.at <= Time.time).ToList ()) {
+			foreach (var routine in routines.Where (r => r.frame < frameCount && r.at <= Time.time + 0.0001f).ToList ()) {
 				if (!routines.Remove (routine) || !routine.owner.gameObject.activeInHierarchy) continue;
 				Step (routine);
 			}
