@@ -10,9 +10,9 @@ namespace GoogleMobileAds.Api
 		public static void Initialize (string appId) { }
 	}
 
-	public enum Gender { Unknown, Male, Female }
-	public enum AdSize { Banner, SmartBanner }
-	public enum AdPosition { Top, Bottom }
+	public enum Gender { Male }
+	public enum AdSize { SmartBanner }
+	public enum AdPosition { Bottom }
 
 	public class AdRequest
 	{

@@ -13,11 +13,7 @@ namespace UnityEngine
 	{
 		public string name;
 
-		public static void Destroy (Object obj)
-		{
-			if (obj is GameObject gameObject) gameObject.Remove ();
-			else if (obj is Component component) component.gameObject.components.Remove (component);
-		}
+		public static void Destroy (Object obj) => ((GameObject)obj).Remove ();
 
 		// Given a component, keeps that component's object.
 		public static void DontDestroyOnLoad (Object target) => ((target as Component)?.gameObject ?? (GameObject)target).kept = true;
@@ -189,7 +185,7 @@ namespace UnityEngine
 		public IEnumerator GetEnumerator () => children.ToList ().GetEnumerator ();
 	}
 
-	public enum Space { World, Self }
+	public enum Space { World }
 
 	// The host's side of the engine: the scenes it builds, the prefabs it registers, the frames it runs.
 	public static class Engine
@@ -277,7 +273,7 @@ namespace UnityEngine
 		public static int width = 1920, height = 1080;
 	}
 
-	public enum TouchPhase { Began, Moved, Stationary, Ended, Canceled }
+	public enum TouchPhase { Began, Moved, Ended }
 
 	public struct Touch
 	{

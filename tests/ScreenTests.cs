@@ -55,7 +55,9 @@ public class ScreenTests
 		Engine.Run (5);
 		Assert.True (Gui.pieimg.activeSelf && !Gui.wellDonePannel.activeSelf);
 		Gui.ResumeClick ();
-		Engine.Run (3.6f);
+		Engine.Run (3.4f);
+		Assert.False (Gui.wellDonePannel.activeSelf);
+		Engine.Run (0.2f);
 		Assert.True (Gui.wellDonePannel.activeSelf);
 		Gui.PauseClick ();
 		Assert.Equal (1, Time.timeScale);
