@@ -138,6 +138,9 @@ public class GameplayTests
 		Assert.Same (Gui.HidebtnTexture[1], Gui.hidebtn.GetComponent<Image> ().sprite);
 		MoveTo (spot + Vector3.forward * 5);
 		Assert.False (Gui.hidebtn.activeSelf);
+		Player.isPlayerCaught = true;
+		Gui.HideButtonClick ();
+		Assert.False (Player.isPlayerHide);
 	}
 
 	[Fact]
