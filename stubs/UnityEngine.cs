@@ -212,6 +212,9 @@ namespace UnityEngine
 
 		internal static Object Load (string name) => prefabs.GetValueOrDefault (name);
 
+		// Frame times summed in a float fall a little short of a whole wait.
+		static bool Due (float at) => at <= Time.time + 0.0001f;
+
 		public static void Run (float seconds)
 		{
 			for (var t = 0f; t < seconds - 0.001f; t += 1 / 60f) Frame (1 / 60f);
@@ -228,11 +231,11 @@ namespace UnityEngine
 			}
 			foreach (var script in Scripts ().Where (b => b.started)) script.Send ("Update");
 			Physics.Step ();
-			foreach (var call in invokes.Where (i => i.at <= Time.time + 0.0001f).ToList ()) {
+			foreach (var call in invokes.Where (i => Due (i.at)).ToList ()) {
 				invokes.Remove (call);
 				call.owner.Send (call.method);
 			}
-			foreach (var routine in routines.Where (r => r.frame < frameCount && r.at <= Time.time + 0.0001f).ToList ()) {
+			foreach (var routine in routines.Where (r => r.frame < frameCount && Due (r.at)).ToList ()) {
 				if (!routines.Remove (routine) || !routine.owner.gameObject.activeInHierarchy) continue;
 				Step (routine);
 			}
