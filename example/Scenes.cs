@@ -13,9 +13,11 @@ public static class Scenes
 	// As the level menu would: sets the level, loads Splash, then Loading, which loads Demo itself.
 	public static void Open (int level)
 	{
-		Engine.scenes = new[] { "Splash", "Loading", "Demo" };
-		Engine.build = Build;
-		Engine.Prefab ("Pupets", Puppets ());
+		if (Engine.build == null) {
+			Engine.scenes = new[] { "Splash", "Loading", "Demo" };
+			Engine.build = Build;
+			Engine.Prefab ("Pupets", Puppets ());
+		}
 		PlayerPrefs.SetInt ("CurrentLevel", level);
 		SceneManager.LoadScene ("Splash");
 		Engine.Frame (1 / 60f);
