@@ -144,7 +144,7 @@ public static class Scenes
 		gui.joysticControll.AddComponent<Canvas> ();
 		gui.bookPannel.AddComponent<Text> ();
 		gui.hidebtn.AddComponent<Image> ();
-		gui.hidebtn.AddComponent<Button> ();
+		gui.hidebtn.AddComponent<Button> ().onClick.AddListener (gui.HideButtonClick);
 		gui.loadingPannel.AddComponent<Button> ().onClick.AddListener (gui.LoadingContinueClick);
 		gui.takeItembtn.AddComponent<Button> ().onClick.AddListener (gui.TakeItemClick);
 		gui.level3alertpannel.transform.parent = level[2];

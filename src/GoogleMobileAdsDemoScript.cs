@@ -53,7 +53,7 @@ public class GoogleMobileAdsDemoScript : MonoBehaviour
     {
        
 
-        MobileAds.Initialize(androidBannerId);
+        MobileAds.Initialize(appIdBanner);
         // The banner loads immediately. The interstitial is preloaded so it can show later without
         // a wait.
         RequestBanner();
@@ -113,8 +113,9 @@ public class GoogleMobileAdsDemoScript : MonoBehaviour
     public void ShowB()
     {
 
-        // Reloads the existing view, so RequestBanner must have run first.
+        // Reloads the existing view and shows it again after HideB, so RequestBanner must have run first.
         bannerView.LoadAd(CreateAdRequest());
+        bannerView.Show();
       
 
 
@@ -163,12 +164,11 @@ public class GoogleMobileAdsDemoScript : MonoBehaviour
 
     public void ShowInterstitial()
     {
-        // An interstitial shows only once, so a fresh one is requested right after showing. If
+        // An interstitial shows only once, so a fresh one is requested when it closes. If
         // none is loaded, the call only logs and shows nothing.
         if (interstitial.IsLoaded())
         {
             interstitial.Show();
-            RequestInterstitial();
         }
         else
         {
@@ -226,7 +226,8 @@ public class GoogleMobileAdsDemoScript : MonoBehaviour
     #region Interstitial callback handlers
 
     /// <summary>
-    /// Interstitial handlers only log, so showing an ad never pauses or resumes the game.
+    /// Interstitial handlers log, and closing one requests the next; showing an ad never pauses or
+    /// resumes the game.
     /// </summary>
     public void HandleInterstitialLoaded(object sender, EventArgs args)
     {
@@ -247,6 +248,7 @@ public class GoogleMobileAdsDemoScript : MonoBehaviour
     public void HandleInterstitialClosed(object sender, EventArgs args)
     {
         print("HandleInterstitialClosed event received");
+        RequestInterstitial();
     }
 
     public void HandleInterstitialLeftApplication(object sender, EventArgs args)

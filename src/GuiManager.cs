@@ -105,6 +105,7 @@ public class GuiManager : MonoBehaviour
             joysticControll.GetComponent<Canvas>().enabled = false; 
             hidebtn.GetComponent<Image>().sprite = HidebtnTexture[0];
             StartCoroutine(GameManager.manage.MoveToPosition(PlayerControl.manage.playerCam.transform, PlayerControl.manage.currentHideArea.transform.position, 1.0f));
+            hidebtn.GetComponent<Button>().onClick.RemoveAllListeners();
             hidebtn.GetComponent<Button>().onClick.AddListener(() => {
                 UnHideButtonClick();
             });
@@ -117,6 +118,7 @@ public class GuiManager : MonoBehaviour
     {
         PlayerControl.manage.isPlayerHide = false;    
         StartCoroutine(GameManager.manage.MoveToPosition(PlayerControl.manage.playerCam.transform, new Vector3(PlayerControl.manage.transform.position.x, PlayerControl.manage.transform.position.y + 1f, PlayerControl.manage.transform.position.z), 1.0f));
+        hidebtn.GetComponent<Button>().onClick.RemoveAllListeners();
         hidebtn.GetComponent<Button>().onClick.AddListener(() => {
             HideButtonClick();
         });

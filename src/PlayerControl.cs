@@ -73,19 +73,21 @@ public class PlayerControl : MonoBehaviour
 	/// <summary>
 	///   Right button area...
 	/// </summary>
-	private Rect RightDisableArea = new Rect(Screen.width/1.27f,Screen.height/Screen.height,Screen.width/4,Screen.height/5);
+	private Rect RightDisableArea;
 
 
 	/// <summary>
 	///  left button area...
 	/// </summary>
-	private Rect leftDisableArea = new Rect(0,0,Screen.width/3,Screen.height/2);
+	private Rect leftDisableArea;
 
 	void Start ()
 	{		
 		manage = this;
 		controller = GetComponent<CharacterController> ();		
 		dragDistance = Screen.height * 20 / 100; 
+		RightDisableArea = new Rect(Screen.width/1.27f,Screen.height/Screen.height,Screen.width/4,Screen.height/5);
+		leftDisableArea = new Rect(0,0,Screen.width/3,Screen.height/2);
 		// A touch currently inside either of these rects counts as a button press and never turns
 		// the player.
 		bottamLeft = RightDisableArea;
@@ -127,6 +129,8 @@ public class PlayerControl : MonoBehaviour
 			if (GameManager.manage.gameState == Enums.GameStats.Gameplay) {              
 			   SoundCheck ();
 
+			} else if (GameManager.manage.gameState == Enums.GameStats.GameOver) {
+				heartBeat.Stop ();
 			}
 
 

@@ -21,8 +21,8 @@ public class SoundManager : MonoBehaviour
 	public void PlaySound(string _soundList)
 	{
 
-
-		AudioSource.PlayClipAtPoint (soundList [FindSound (_soundList)].audioClip, PlayerControl.manage.playerCam.transform.position);
+		if (FindSound (_soundList) < soundList.Count)
+			AudioSource.PlayClipAtPoint (soundList [FindSound (_soundList)].audioClip, PlayerControl.manage.playerCam.transform.position);
 	}
 
 	int FindSound(string _soundName)

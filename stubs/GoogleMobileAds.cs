@@ -41,7 +41,8 @@ namespace GoogleMobileAds.Api
 		public double Amount;
 	}
 
-	// What every kind of ad here shares. A loaded banner shows; other ads wait for Show.
+	// What every kind of ad here shares. A loaded banner shows unless hidden; other ads wait for
+	// Show, and the user closes them.
 	public class Ad
 	{
 		public event EventHandler<EventArgs> OnAdLoaded, OnAdOpening, OnAdClosed, OnAdLeavingApplication;
@@ -51,7 +52,7 @@ namespace GoogleMobileAds.Api
 		public void LoadAd (AdRequest request)
 		{
 			loaded = !MobileAds.noFill;
-			shown = loaded && this is BannerView;
+			shown = loaded && this is BannerView banner && !banner.hidden;
 			if (loaded) OnAdLoaded?.Invoke (this, EventArgs.Empty);
 			else OnAdFailedToLoad?.Invoke (this, new AdFailedToLoadEventArgs { Message = "No fill" });
 		}
@@ -64,7 +65,13 @@ namespace GoogleMobileAds.Api
 			OnAdOpening?.Invoke (this, EventArgs.Empty);
 		}
 
-		public void Hide () => shown = false;
+		// The user closes the ad.
+		public void Close ()
+		{
+			shown = false;
+			OnAdClosed?.Invoke (this, EventArgs.Empty);
+		}
+
 		public void Destroy () => loaded = shown = false;
 	}
 
@@ -72,7 +79,10 @@ namespace GoogleMobileAds.Api
 	{
 		public AdSize size;
 		public AdPosition position;
+		public bool hidden;
 		public BannerView (string adUnitId, AdSize size, AdPosition position) { this.size = size; this.position = position; }
+		public void Hide () { hidden = true; shown = false; }
+		public new void Show () { hidden = false; shown = loaded; }
 	}
 
 	public class InterstitialAd : Ad

@@ -73,7 +73,9 @@ namespace UnityEngine
 
 		public T AddComponent<T> () where T : Component, new()
 		{
+			Screen.constructing = true;
 			var component = new T ();
+			Screen.constructing = false;
 			Attach (component);
 			(component as MonoBehaviour)?.Wake ();
 			return component;
@@ -271,9 +273,13 @@ namespace UnityEngine
 		public static float deltaTime, time, timeScale = 1;
 	}
 
+	// As in Unity, a component's constructor and field initializers may not read the screen's size.
 	public static class Screen
 	{
-		public static int width = 1920, height = 1080;
+		internal static bool constructing;
+		public static int width => Size (1920);
+		public static int height => Size (1080);
+		static int Size (int size) => constructing ? throw new InvalidOperationException ("Screen size is not allowed in a constructor or field initializer; read it in Awake or Start") : size;
 	}
 
 	public enum TouchPhase { Began, Moved, Ended }

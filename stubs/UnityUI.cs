@@ -24,6 +24,7 @@ namespace UnityEngine.UI
 		{
 			readonly List<UnityAction> calls = new List<UnityAction> ();
 			public void AddListener (UnityAction call) => calls.Add (call);
+			public void RemoveAllListeners () => calls.Clear ();
 			// A click: every listener, in the order added.
 			public void Invoke () { foreach (var call in calls.ToList ()) call (); }
 		}

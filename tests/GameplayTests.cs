@@ -1,4 +1,6 @@
+using System.Collections;
 using System.Linq;
+using System.Reflection;
 using UnityEngine;
 using UnityEngine.UI;
 using UnityStandardAssets.CrossPlatformInput;
@@ -136,6 +138,8 @@ public class GameplayTests
 		Assert.Same (Player.transform, camera.parent);
 		Assert.True (Gui.joysticControll.GetComponent<Canvas> ().enabled);
 		Assert.Same (Gui.HidebtnTexture[1], Gui.hidebtn.GetComponent<Image> ().sprite);
+		// A tap runs one handler: the button holds only the next one.
+		Assert.Single ((IList)typeof (Button.ButtonClickedEvent).GetField ("calls", BindingFlags.NonPublic | BindingFlags.Instance).GetValue (Gui.hidebtn.GetComponent<Button> ().onClick));
 		MoveTo (spot + Vector3.forward * 5);
 		Assert.False (Gui.hidebtn.activeSelf);
 		Player.isPlayerCaught = true;

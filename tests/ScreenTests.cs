@@ -138,12 +138,14 @@ public class ScreenTests
 		Assert.True (banner.shown);
 		ads.HideB ();
 		Assert.False (banner.shown);
+		ads.ShowB ();
+		Assert.True (banner.shown);
 		var interstitial = Ads ("interstitial");
 		Assert.True (interstitial.IsLoaded ());
 		MobileAds.noFill = true;
-		var shown = Output (ads.ShowInterstitial);
-		Assert.Contains ("HandleInterstitialOpened", shown);
-		Assert.Contains ("HandleInterstitialFailedToLoad event received with message: No fill", shown);
+		Assert.Contains ("HandleInterstitialOpened", Output (ads.ShowInterstitial));
+		Assert.True (interstitial.shown);
+		Assert.Contains ("HandleInterstitialFailedToLoad event received with message: No fill", Output (interstitial.Close));
 		Assert.Contains ("Interstitial is not ready yet", Output (ads.ShowInterstitial));
 		MobileAds.noFill = false;
 		ads.Start ();
