@@ -65,8 +65,6 @@ public class PlayerControl : MonoBehaviour
 	private CharacterController controller;
 
 
-	private Rect topLeft;
-	private Rect bottamLeft;
 
 
 
@@ -90,8 +88,6 @@ public class PlayerControl : MonoBehaviour
 		leftDisableArea = new Rect(0,0,Screen.width/3,Screen.height/2);
 		// A touch currently inside either of these rects counts as a button press and never turns
 		// the player.
-		bottamLeft = RightDisableArea;
-		topLeft = leftDisableArea;
 
 	}
 
@@ -148,8 +144,8 @@ public class PlayerControl : MonoBehaviour
 			{
 				if (Input.GetTouch(0).phase == TouchPhase.Moved)
 				{
-					if (!topLeft.Contains (Input.GetTouch (0).position)) {
-						if (!bottamLeft.Contains (Input.GetTouch (0).position)) {								
+					if (!leftDisableArea.Contains (Input.GetTouch (0).position)) {
+						if (!RightDisableArea.Contains (Input.GetTouch (0).position)) {								
 							// LastTouchposition is refreshed on every phase except Moved, so this
 							// is the offset from where the finger last rested. Only its sign is
 							// used and the turn rate is fixed: 150 degrees/s at 60 fps is 2.5
