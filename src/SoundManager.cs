@@ -18,11 +18,11 @@ public class SoundManager : MonoBehaviour
 	/// Plays a one-shot clip, found by name, at the player camera's position; the first entry with
 	/// that name wins.
 	/// </summary>
-	public void PlaySound(string _soundList)
+	public void PlaySound(string _soundName)
 	{
 
-		if (FindSound (_soundList) < soundList.Count)
-			AudioSource.PlayClipAtPoint (soundList [FindSound (_soundList)].audioClip, PlayerControl.manage.playerCam.transform.position);
+		if (FindSound (_soundName) < soundList.Count)
+			AudioSource.PlayClipAtPoint (soundList [FindSound (_soundName)].audioClip, PlayerControl.manage.playerCam.transform.position);
 	}
 
 	int FindSound(string _soundName)
