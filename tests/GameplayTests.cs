@@ -7,7 +7,7 @@ using UnityStandardAssets.CrossPlatformInput;
 using Xunit;
 using static Play;
 
-// Jobs 1 to 12: the player in Gameplay.
+// The player in Gameplay.
 public class GameplayTests
 {
 	static Vector3 Position => Player.transform.position;

@@ -8,7 +8,7 @@ using UnityStandardAssets.CrossPlatformInput;
 using Xunit;
 using static Play;
 
-// Jobs 13 to 23: screens, loading, saved keys, ads and helpers.
+// Screens, loading, saved keys, ads and helpers.
 public class ScreenTests
 {
 	static LoadingManager Loading => Object.FindObjectOfType<LoadingManager> ();
