@@ -21,8 +21,9 @@ public class SoundManager : MonoBehaviour
 	public void PlaySound(string _soundName)
 	{
 
-		if (FindSound (_soundName) < soundList.Count)
-			AudioSource.PlayClipAtPoint (soundList [FindSound (_soundName)].audioClip, PlayerControl.manage.playerCam.transform.position);
+		int i = FindSound (_soundName);
+		if (i < soundList.Count)
+			AudioSource.PlayClipAtPoint (soundList [i].audioClip, PlayerControl.manage.playerCam.transform.position);
 	}
 
 	int FindSound(string _soundName)
